@@ -1,0 +1,264 @@
+using System;
+using DirectX.Capture;
+using System.Windows.Forms;
+using System.Drawing;
+
+
+namespace CaptureVideo
+{
+    /// <summary>
+    /// Facade over one Capture and one CPlay; the string field stauts is its state: "NoThing",
+    /// "Viewing", "Recing", "Pausing", "Backing" or "B_Pausing".
+    /// </summary>
+    public class CaptureClass
+    {
+        Filters filters = new Filters();
+
+        Capture c;
+        CPlay play = new CPlay();
+        public string stauts = "NoThing";
+        public void CDispose()
+        {
+            if (c != null)
+            {
+                c.DisposeCapture();
+            }
+
+        }
+
+        public Filter[] GetCompressorFilter()
+        {
+            Filter[] flt = new Filter[filters.VideoCompressors.Count];
+
+            for (int a = 0; a < flt.Length; a++)
+            {
+                flt[a] = filters.VideoCompressors[a];
+            }
+            return flt;
+        }
+
+        public Filter[] GetDriversFilter()
+        {
+            Filter[] flt = new Filter[filters.VideoInputDevices.Count];
+            for (int a = 0; a < flt.Length; a++)
+            {
+                flt[a] = filters.VideoInputDevices[a];
+            }
+            return flt;
+        }
+
+        private int GetffshowIndex()
+        {
+            FilterCollection c = filters.VideoCompressors;
+
+            for (int a = 0; a < c.Count; a++)
+            {
+                // Matches the full name exactly and case-sensitively; a null entry is skipped.
+                if (c[a] != null && c[a].Name.Equals("ffdshow video encoder"))
+                {
+                    return a;
+                }
+
+            }
+
+            // -1 means the encoder is not installed.
+            return -1;
+        }
+        public void GetImage()
+        {
+            if (stauts.Equals("Recing") || stauts.Equals("Viewing"))
+                c.CaptureFrame();//截取图象
+            else if (stauts.Equals("Backing"))
+                play.CaptureFrame();
+
+        }
+
+        /// <summary>
+        /// 从暂停中继续
+        /// </summary>
+        public void GoOnPlay()
+        {
+            if (stauts.Equals("Pausing"))
+            {
+                c.GoOn();
+                stauts = "Recing";
+            }
+            // These checks run in sequence, but each sets a state the other does not test, so one
+            // call changes at most one mode.
+            if (stauts.Equals("B_Pausing"))
+            {
+                play.GoOn();
+                stauts = "Backing";
+            }
+
+        }
+
+        /// <summary>
+        /// 暂停
+        /// </summary>
+        public void Pause()
+        {
+            if (stauts.Equals("Recing"))
+            {
+                c.Pause();
+                stauts = "Pausing";
+            }
+            if (stauts.Equals("Backing"))
+            {
+                play.Pause();
+                stauts = "B_Pausing";
+            }
+
+        }
+        public void PlayBack(string FileName, Control VidelControl, Capture.FrameCapHandler f)
+        {
+            if (c != null) c.Stop();
+            if (play != null) play.Stop();
+            // c was already stopped above when non-null; this second Stop runs only while
+            // recording or paused.
+            if (stauts.Equals("Recing") || stauts.Equals("Pausing"))
+            {
+                c.Stop();
+            }
+            play.Filename = FileName;
+            play.PreviewWindow = VidelControl;
+            play.Start();
+            // The frame handler is attached on every call, so repeated playbacks add the same
+            // handler again unless the caller passes a fresh one.
+            play.FrameCaptureComplete += new CPlay.FrameCapHandler(f);
+            stauts = "Backing";
+        }
+        /// <summary>
+        ///  PriViewVideo
+        /// </summary>
+        /// <param name="DriverFilter">设备信息</param>
+        /// <Param name="VideoControl">图象播放空件</Param>
+        public void PriViewVideo(Control VideoControl, Filter DriverFilter, Capture.FrameCapHandler f)
+        {
+
+            if (c != null)
+            {
+                c.DisposeCapture();
+                stauts = "NoThing";
+            }
+            if (play != null)
+            {
+                play.DisposeCapture();
+                stauts = "NoThing";
+            }
+            // Always takes the first audio input device, so this throws when the machine has no
+            // audio input.
+            c = new Capture(DriverFilter, filters.AudioInputDevices[0]);
+            c.PreviewWindow = VideoControl;
+            c.RenderPreview();
+            c.FrameCaptureComplete += new Capture.FrameCapHandler(f);
+            stauts = "Viewing";
+        }
+        //设置视频源，录制视频
+        /// <param name="DriverFilter">设备信息</param>
+        /// <Param name="VideoControl">录制图象播放空件</Param>
+        /// <Param name="FileName">录制文件的文件名</Param>
+        public void Record(Control VideoControl, Filter DriverFilter, string FileName, Capture.FrameCapHandler f)
+        {
+            int cIndex;
+            if (c != null)
+            {
+                c.Stop();
+                c.DisposeCapture();
+                stauts = "NoThing";
+            }
+            if (play != null)
+            {
+                play.DisposeCapture();
+                stauts = "NoThing";
+            }
+            // Both branches above reset stauts to "NoThing" whenever c or play exists, so this
+            // test only stops recording when neither was ever created.
+            if (!stauts.Equals("Recing"))
+            {
+                cIndex = GetffshowIndex();
+                // With no encoder named "ffdshow video encoder", recording cannot start; the user
+                // sees a message box and the caller still gets an exception.
+                if (cIndex < 0) { MessageBox.Show("没有安装ffdshow解码器"); throw new Exception("没有安装ffdshwo 解码器"); }
+
+                try
+                {
+
+                    c = new Capture(DriverFilter, filters.AudioInputDevices[0]);
+                    c.PreviewWindow = VideoControl;
+                    c.VideoCompressor = filters.VideoCompressors[cIndex];
+                    c.Filename = FileName;
+                    c.Start();
+                    c.FrameCaptureComplete += new Capture.FrameCapHandler(f);
+                    stauts = "Recing";
+                }
+                catch (Exception a)
+                {
+                    MessageBox.Show(a.Message);
+                }
+
+
+            }
+
+        }
+
+        /// <summary>
+        /// 停止录制
+        /// </summary>
+        public void Stop()
+        {
+            if (c != null && !stauts.Equals("NoThing"))
+            {
+                c.Stop();
+              stauts = "NoThing";
+                c.DisposeCapture();
+            }
+            if (play != null)
+            {
+                play.DisposeCapture();
+            }
+
+
+
+        }
+
+        public void StopPriViewVideo()
+        {
+            if (!stauts.Equals("NoThing"))
+            {
+                // Only detaches the preview window; the graph is neither stopped nor disposed.
+                c.PreviewWindow = null;
+                stauts = "NoThing";
+            }
+
+
+        }
+
+        public void ShowPropertyWindow(Control c)
+        {
+            if (this.c != null)
+            {
+                // Shows the first property page of the device, with the given control as owner.
+                this.c.PropertyPages[0].Show(c);
+            }
+        }
+
+
+
+        public Size GetInputSize()
+        {
+            Size InputSize;
+            if (c != null)
+            {
+                InputSize = c.VideoCaps.InputSize;
+            }
+            else
+            {
+                // An empty Size, zero by zero, stands for no active capture.
+                Size size = new Size();
+                InputSize = size;
+            }
+            return InputSize;
+        }
+    }
+}
