@@ -18,10 +18,12 @@ public class CaptureClassTests : IDisposable
     Panel video = new Panel();
     string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".avi");
     Size frame;
+    int frames;
 
     void Frame(Bitmap b)
     {
         frame = b.Size;
+        frames++;
     }
 
     Filter Camera
@@ -67,6 +69,8 @@ public class CaptureClassTests : IDisposable
         Assert.Equal("Pausing", capture.stauts);
         capture.GoOnPlay();
         Assert.Equal("Recing", capture.stauts);
+        capture.StopPriViewVideo();
+        Assert.Equal("Recing", capture.stauts);
         capture.Stop();
         Assert.Equal("NoThing", capture.stauts);
     }
@@ -84,6 +88,34 @@ public class CaptureClassTests : IDisposable
         Assert.Equal("B_Pausing", capture.stauts);
         capture.GoOnPlay();
         Assert.Equal("Backing", capture.stauts);
+    }
+
+    [Fact]
+    public void PlaysBackTwiceWithoutACaptureAndGrabsOneFrame()
+    {
+        File.Create(file).Dispose();
+        capture.PlayBack(file, video, Frame);
+        capture.PlayBack(file, video, Frame);
+        capture.StopPriViewVideo();
+        Assert.Equal("Backing", capture.stauts);
+        capture.GetImage();
+        Assert.Equal(1, frames);
+    }
+
+    [Fact]
+    public void PreviewsWithoutAnAudioInputDevice()
+    {
+        FilterCollection installed = Filters.InstalledAudioInputDevices;
+        Filters.InstalledAudioInputDevices = new FilterCollection();
+        try
+        {
+            capture.PriViewVideo(video, Camera, Frame);
+        }
+        finally
+        {
+            Filters.InstalledAudioInputDevices = installed;
+        }
+        Assert.Equal("Viewing", capture.stauts);
     }
 
     [Fact]

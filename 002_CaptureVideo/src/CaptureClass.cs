@@ -23,6 +23,7 @@ namespace CaptureVideo
             {
                 c.DisposeCapture();
             }
+            if (play != null) play.DisposeCapture();
 
         }
 
@@ -114,6 +115,8 @@ namespace CaptureVideo
         {
             if (c != null) c.Stop();
             if (play != null) play.Stop();
+            play.DisposeCapture();
+            play = new CPlay();
             // c was already stopped above when non-null; this second Stop runs only while
             // recording or paused.
             if (stauts.Equals("Recing") || stauts.Equals("Pausing"))
@@ -123,8 +126,7 @@ namespace CaptureVideo
             play.Filename = FileName;
             play.PreviewWindow = VidelControl;
             play.Start();
-            // The frame handler is attached on every call, so repeated playbacks add the same
-            // handler again unless the caller passes a fresh one.
+            // Each call plays on a fresh player, so the frame handler is attached once.
             play.FrameCaptureComplete += new CPlay.FrameCapHandler(f);
             stauts = "Backing";
         }
@@ -146,9 +148,8 @@ namespace CaptureVideo
                 play.DisposeCapture();
                 stauts = "NoThing";
             }
-            // Always takes the first audio input device, so this throws when the machine has no
-            // audio input.
-            c = new Capture(DriverFilter, filters.AudioInputDevices[0]);
+            // Takes the first audio input device, or none when the machine has no audio input.
+            c = new Capture(DriverFilter, filters.AudioInputDevices.Count > 0 ? filters.AudioInputDevices[0] : null);
             c.PreviewWindow = VideoControl;
             c.RenderPreview();
             c.FrameCaptureComplete += new Capture.FrameCapHandler(f);
@@ -184,7 +185,7 @@ namespace CaptureVideo
                 try
                 {
 
-                    c = new Capture(DriverFilter, filters.AudioInputDevices[0]);
+                    c = new Capture(DriverFilter, filters.AudioInputDevices.Count > 0 ? filters.AudioInputDevices[0] : null);
                     c.PreviewWindow = VideoControl;
                     c.VideoCompressor = filters.VideoCompressors[cIndex];
                     c.Filename = FileName;
@@ -216,6 +217,7 @@ namespace CaptureVideo
             if (play != null)
             {
                 play.DisposeCapture();
+                stauts = "NoThing";
             }
 
 
@@ -224,7 +226,7 @@ namespace CaptureVideo
 
         public void StopPriViewVideo()
         {
-            if (!stauts.Equals("NoThing"))
+            if (stauts.Equals("Viewing"))
             {
                 // Only detaches the preview window; the graph is neither stopped nor disposed.
                 c.PreviewWindow = null;
