@@ -48,14 +48,14 @@ namespace CaptureVideo
             return flt;
         }
 
-        private int GetffshowIndex()
+        private int GetFfdshowIndex()
         {
-            FilterCollection c = filters.VideoCompressors;
+            FilterCollection compressors = filters.VideoCompressors;
 
-            for (int a = 0; a < c.Count; a++)
+            for (int a = 0; a < compressors.Count; a++)
             {
                 // Matches the full name exactly and case-sensitively; a null entry is skipped.
-                if (c[a] != null && c[a].Name.Equals("ffdshow video encoder"))
+                if (compressors[a] != null && compressors[a].Name.Equals("ffdshow video encoder"))
                 {
                     return a;
                 }
@@ -111,7 +111,7 @@ namespace CaptureVideo
             }
 
         }
-        public void PlayBack(string FileName, Control VidelControl, Capture.FrameCapHandler f)
+        public void PlayBack(string FileName, Control VideoControl, Capture.FrameCapHandler f)
         {
             if (c != null) c.Stop();
             if (play != null) play.Stop();
@@ -124,7 +124,7 @@ namespace CaptureVideo
                 c.Stop();
             }
             play.Filename = FileName;
-            play.PreviewWindow = VidelControl;
+            play.PreviewWindow = VideoControl;
             play.Start();
             // Each call plays on a fresh player, so the frame handler is attached once.
             play.FrameCaptureComplete += new CPlay.FrameCapHandler(f);
@@ -177,7 +177,7 @@ namespace CaptureVideo
             // test only stops recording when neither was ever created.
             if (!stauts.Equals("Recing"))
             {
-                cIndex = GetffshowIndex();
+                cIndex = GetFfdshowIndex();
                 // With no encoder named "ffdshow video encoder", recording cannot start; the user
                 // sees a message box and the caller still gets an exception.
                 if (cIndex < 0) { MessageBox.Show("没有安装ffdshow解码器"); throw new Exception("没有安装ffdshwo 解码器"); }
@@ -236,12 +236,12 @@ namespace CaptureVideo
 
         }
 
-        public void ShowPropertyWindow(Control c)
+        public void ShowPropertyWindow(Control owner)
         {
-            if (this.c != null)
+            if (c != null)
             {
                 // Shows the first property page of the device, with the given control as owner.
-                this.c.PropertyPages[0].Show(c);
+                c.PropertyPages[0].Show(owner);
             }
         }
 
