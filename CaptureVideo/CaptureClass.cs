@@ -152,7 +152,7 @@ namespace CaptureVideo
             c = new Capture(DriverFilter, filters.AudioInputDevices.Count > 0 ? filters.AudioInputDevices[0] : null);
             c.PreviewWindow = VideoControl;
             c.RenderPreview();
-            c.FrameCaptureComplete += new Capture.FrameCapHandler(f);
+            c.FrameCaptureComplete += f;
             stauts = "Viewing";
         }
         //设置视频源，录制视频
@@ -190,7 +190,7 @@ namespace CaptureVideo
                     c.VideoCompressor = filters.VideoCompressors[cIndex];
                     c.Filename = FileName;
                     c.Start();
-                    c.FrameCaptureComplete += new Capture.FrameCapHandler(f);
+                    c.FrameCaptureComplete += f;
                     stauts = "Recing";
                 }
                 catch (Exception a)
@@ -257,8 +257,7 @@ namespace CaptureVideo
             else
             {
                 // An empty Size, zero by zero, stands for no active capture.
-                Size size = new Size();
-                InputSize = size;
+                InputSize = new Size();
             }
             return InputSize;
         }

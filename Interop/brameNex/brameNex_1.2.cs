@@ -25,7 +25,7 @@ namespace Interop.brameNex
     /// <summary>
     /// 4160 is 0x1040, which is FDispatchable | FDual.
     /// </summary>
-    [TypeLibType(((short)(4160)))]
+    [TypeLibType(TypeLibTypeFlags.FDispatchable | TypeLibTypeFlags.FDual)]
     [Guid("55811DE6-D6C4-40B8-BA8D-A18D4D63DBC8")]
     [ComImport()]
     public interface _IUsbMonitorEvents
